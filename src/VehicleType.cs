@@ -19,4 +19,5 @@ public enum VehicleType
 
     PoliceVehicle,
     DeadVehicle,    
+    Patrol,
 }
