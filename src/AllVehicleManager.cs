@@ -158,7 +158,7 @@ public class AllVehicleManager : MonoBehaviour
         var gotSpeedingChance2 = gotSpeedingChance; //flag for speeding vehicle
         if (gotSpeedingChance)
         {
-            if (Random.Range(0, 1) == 1)
+            if (Random.Range(0, 2) == 1)
             {
                 //speeding vehicle
                 newNPC.GetComponent<NPCVehicle>().SetVehSpeed(10); //set speed to 10 or go to base speed
@@ -175,7 +175,7 @@ public class AllVehicleManager : MonoBehaviour
         // With false, the NPC is only instantiated and listed.
         if (gotSpeedingChance2 != gotSpeedingChance)
         {
-            var randomChance = Random.Range(1, 3); //random 
+            var randomChance = Random.Range(1, 4); //random 
             var spawnX = backExitValue;
             if (randomChance == 1)
             {
@@ -194,11 +194,10 @@ public class AllVehicleManager : MonoBehaviour
             else if (randomChance == 3)
             {
                 newNPC.GetComponent<NPCVehicle>().whichIDAmIAt = idCheck3;
+                foreach (var thing in listOfCheckpoints)
+                    if (thing.GetComponent<CheckpointChecker>().idNumber == idCheck3)
+                        spawnX = thing.transform.position.x;
             }
-
-            foreach (var thing in listOfCheckpoints)
-                if (thing.GetComponent<CheckpointChecker>().idNumber == idCheck3)
-                    spawnX = thing.transform.position.x;
 
             newNPC.GetComponent<NPCVehicle>().SetVehSpeed(10);
             // The float overload of Random.Range includes both ends, so the wait is between 4 and
@@ -279,7 +278,7 @@ public class AllVehicleManager : MonoBehaviour
         var listOfIndexToDelete = new Queue<int>();
         // Unity's bool conversion is false for destroyed objects, so this finds NPCs that have
         // been removed from the scene.
-        for (var i = 0; i < listOfNPC.Count; i++)
+        for (var i = listOfNPC.Count - 1; i >= 0; i--)
             if (!listOfNPC[i])
                 listOfIndexToDelete.Enqueue(i);
 

@@ -54,8 +54,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The audio fades in by 0.1 per frame once speed drops below 15. Above that it only drops
-    /// volume after playback has stopped, so a playing clip is never faded out here.
+    /// The audio fades in by 0.1 per frame once speed drops below 15. Above that a playing clip
+    /// fades out by 0.1 per frame and stops at zero.
     /// </summary>
     private void Update()
     {
@@ -74,13 +74,10 @@ public class GameManager : MonoBehaviour
         {
             if (gameObject.GetComponent<AudioSource>().isPlaying)
             {
+                gameObject.GetComponent<AudioSource>().volume -= 0.1f;
                 if (gameObject.GetComponent<AudioSource>().volume <= 0)
                 {
                     gameObject.GetComponent<AudioSource>().Stop();
-                }
-                if (!gameObject.GetComponent<AudioSource>().isPlaying)
-                {
-                    gameObject.GetComponent<AudioSource>().volume -= 0.1f;
                 }
             }
         }

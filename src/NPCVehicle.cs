@@ -34,7 +34,8 @@ public class NPCVehicle : MonoBehaviour
 
     public void SetVehSpeed(int speed)
     {
-
+        vehSpeed = speed;
+        agent.speed = speed;
     }
     public void SetVehTypeAndLocation(VehicleType type, Vector3 position)
     {

@@ -154,12 +154,8 @@ public class PlayerController : MonoBehaviour
     }
     void GetTool(GameObject info)
     {
-        // The first tool picked up is cached and never cleared, so later pickups still report and
-        // copy that first item's type and look.
-        if (!itemAttribute)
-        {
-           itemAttribute = info.GetComponent<ItemTypes>();
-        }
+        // Each pickup reports and copies the type and look of the tool it was given.
+        itemAttribute = info.GetComponent<ItemTypes>();
         // Only one tool can be held at a time. Picking one up copies its mesh and material into
         // the hand and destroys the world object.
         if (!toolInHand)
@@ -196,7 +192,8 @@ public class PlayerController : MonoBehaviour
     void Repair(GameObject info)
     {
         // Searches from the end of the list for the last marked part whose mesh is hidden, which
-        // counts as still broken. The previous target stays in place if none is found.
+        // counts as still broken. With none found, nothing is repaired.
+        repair = null;
         GameObject[] repairList = GameObject.FindGameObjectsWithTag("countrepair");
         for (int i = repairList.Length - 1; i >= 0; i--)
         {
@@ -234,7 +231,7 @@ public class PlayerController : MonoBehaviour
     }
     void Attack()
     {
-
+        hit.transform.GetComponent<NPCVehicle>().isDead = true;
     }
 
     /// <summary>

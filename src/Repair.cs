@@ -47,6 +47,8 @@ public class Repair : ItemTypes
     public void FinishRepair()
     {
         mesh.enabled = isCountingDown = true;
+        if (itemType == Item.wheel)
+            WheelManager.instance.AddWheel(this);
         if (isCountingDown)
             StartCoroutine(StartTimer());
         else
