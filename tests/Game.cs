@@ -54,5 +54,15 @@ static class Game
         throw new System.MissingFieldException(field);
     }
 
+    internal static void Set(object target, string field, object value)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+            if (t.GetField(field, Members | BindingFlags.DeclaredOnly) is FieldInfo f)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+    }
+
     internal static object Parameter(Animator animator, string name) => animator.parameters.GetValueOrDefault(name);
 }
