@@ -64,9 +64,11 @@ public class PlayerTests
     public void WalkingIntoALaterToolTakesThatToolsLook()
     {
         Start();
+        var player = player1.GetComponent<PlayerController>();
+        player.toolInHand = true;
         Tool("Door", player1.position);
         Game.Run(1);
-        player1.GetComponent<PlayerController>().toolInHand = false;
+        player.toolInHand = false;
         var wheel = Tool("Wheel FL", player1.position);
         Game.Run(1);
         Assert.False(wheel);
@@ -89,15 +91,14 @@ public class PlayerTests
     public void KillboxDestroysWhatLeavesWithItsParents()
     {
         Start();
+        var car = Game.Find("Car");
+        var door = Game.Find("Door");
         player2.position = new Vector3(50, 0, 0);
-        var vehicle = Object.Instantiate(Game.Find<AllVehicleManager>("VehManager").npcPrefab, new Vector3(0, 0, -20), Quaternion.identity);
-        var giver = vehicle.transform.Find("Giver").gameObject;
-        Game.Run(1);
-        vehicle.transform.position = new Vector3(0, 0, -60);
+        car.transform.position = new Vector3(0, 0, 60);
         Game.Run(1);
         Assert.False(player2.gameObject);
-        Assert.False(vehicle);
-        Assert.False(giver);
+        Assert.False(car);
+        Assert.False(door);
         Assert.True(player1.gameObject);
     }
 
