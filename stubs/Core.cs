@@ -132,7 +132,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
