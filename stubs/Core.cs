@@ -87,7 +87,6 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         internal Component Shallow() => (Component)MemberwiseClone();
 
