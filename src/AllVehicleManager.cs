@@ -55,7 +55,8 @@ public class AllVehicleManager : MonoBehaviour
 
     /// <summary>
     /// Picks a random neighbouring id, claims it if it is still free this frame, and sends the
-    /// vehicle to that checkpoint's position. The vehicle type depends on the size of the step.
+    /// vehicle to that checkpoint's position; a taken checkpoint leaves the vehicle as it is. The
+    /// vehicle type depends on the size of the step.
     /// </summary>
     public void IWantToTurnGiveDirection(int whichIDAreYou,
         NPCVehicle myself) //Called by NPCVehicle.cs, PickADecision() method
@@ -122,6 +123,7 @@ public class AllVehicleManager : MonoBehaviour
         foreach (var thing in listOfCheckpoints)
             if (thing.GetComponent<CheckpointChecker>().idNumber == tempIndexToGo)
             {
+                if (thing != pointToGo) return;
                 spawnX = thing.transform.position.x;
                 spawnZ = thing.transform.position.z;
                 break;

@@ -8,8 +8,8 @@ public class DistanceScore : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Added per frame without deltaTime: a RoadSpeed of 5 adds 0.05 m each frame.
-        score += GameManager.instance.RoadSpeed / 100;
+        // Adds the distance the road moved this frame.
+        score += GameManager.instance.RoadSpeed * Time.deltaTime;
         text.text = "Distance Runaway : " + score.ToString("F2") + " m";
     }
 }

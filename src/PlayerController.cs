@@ -34,6 +34,7 @@ public class PlayerController : MonoBehaviour
     float originalYRot;
     Rigidbody rb;
     Quaternion originalRot;
+    bool vKeyPressed;
     private void Start()
     {
         if (!rb)
@@ -45,9 +46,14 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Input is polled inside FixedUpdate, so GetKeyDown can miss a press made between physics
-    /// steps, or read it twice on frames with several steps.
+    /// A V press is read every frame and acted on once, at the next physics step.
     /// </summary>
+    private void Update()
+    {
+        if (control && Input.GetKeyDown(KeyCode.V))
+            vKeyPressed = true;
+    }
+
     private void FixedUpdate()
     {
         if (control)
@@ -56,8 +62,9 @@ public class PlayerController : MonoBehaviour
             moveZ = Input.GetAxis("Vertical");
             Move(moveSpeed, rotSpeed);
 
-            if (Input.GetKeyDown(KeyCode.V))
+            if (vKeyPressed)
             {
+                vKeyPressed = false;
                 // Checks front, then right, then left within 4 units on hitLayer, and acts on the
                 // first hit only.
                 if (Physics.Raycast(transform.position, transform.forward, out hit, 4, hitLayer)) //Raycasts in front of the object

@@ -11,7 +11,7 @@ public class ShakeOnTrigger : MonoBehaviour
         // out instead of starting new shakes.
         _shakeInstance = CameraShaker.Instance.StartShake(2, 15, 2);
         _shakeInstance.StartFadeOut(0);
-        _shakeInstance.DeleteOnInactive = true;
+        _shakeInstance.DeleteOnInactive = false;
     }
 
     private void OnTriggerEnter(Collider c)

@@ -10,6 +10,7 @@ public class WhatPartMissing : MonoBehaviour
     public List<GameObject> listOfParts2;
 
     public Animator carAnim;
+    HashSet<GameObject> shownMissing = new HashSet<GameObject>();
     /// <summary>
     /// Returns the first missing part, or null when all are attached.
     /// </summary>
@@ -72,11 +73,12 @@ public class WhatPartMissing : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Runs every frame. Each missing part sets the first bool of its kind that is still false,
-        // with a shake. Each attached part clears the first one that is set.
+        // Runs every frame. Each part that has gone missing since the last pass sets the first bool
+        // of its kind that is still false, with a shake. Each part that is back clears the first one
+        // that is set.
         foreach (GameObject obj in listOfParts)
         {
-            if (!obj.GetComponent<MeshRenderer>().enabled)
+            if (!obj.GetComponent<MeshRenderer>().enabled && shownMissing.Add(obj))
             {
                 // Every listed part needs a Repair component.
                 if (obj.GetComponent<Repair>().itemType == ItemTypes.Item.wheel)
@@ -126,7 +128,7 @@ public class WhatPartMissing : MonoBehaviour
                 }
 
             }
-            else if (obj.GetComponent<MeshRenderer>().enabled == true)
+            else if (obj.GetComponent<MeshRenderer>().enabled == true && shownMissing.Remove(obj))
             {
                 if (obj.GetComponent<Repair>().itemType == ItemTypes.Item.wheel)
                 {

@@ -83,6 +83,7 @@ public class WheelManager : MonoBehaviour
         // The Contains check keeps a wheel from being listed twice.
         if (!wheels.Contains(currentWheel))
             wheels.Add(currentWheel);
+        CheckCar();
     }
 
     private void CheckCar()

@@ -70,6 +70,11 @@ public class CarTests
         Assert.Single(CameraShaker.Instance.ShakeInstances);
         Assert.True(Game.Find("Door smoke").activeSelf);
         Assert.False(Game.Find("Wheel FL smoke").activeSelf);
+
+        Drop("Wheel FL");
+        Game.Seconds(1);
+        Assert.Equal(true, Game.Parameter(car, "Wheel1Drop"));
+        Assert.Empty(CameraShaker.Instance.ShakeInstances);
     }
 
     [Fact]
@@ -111,7 +116,9 @@ public class CarTests
         var player = Game.Find<PlayerController>("Player1");
         var timers = Engine.coroutines.Count(c => c.owner == Part("Door"));
         player.toolInHand = true;
-        Game.Press(KeyCode.V);
+        Game.Run(1, KeyCode.V);
+        Game.Call(player, "FixedUpdate");
+        Game.Run(1);
         Game.Press(KeyCode.V);
         Assert.False(Part("Door").mesh.enabled);
         Game.Press(KeyCode.V);
@@ -126,10 +133,11 @@ public class CarTests
     public void RepairedWheelReturnsToTheWheelList()
     {
         Start();
-        Drop("Wheel RR");
-        Assert.DoesNotContain(Part("Wheel RR"), WheelManager.instance.wheels);
+        foreach (var wheel in Parts.Take(4)) Drop(wheel);
+        Assert.True(Game.Field<bool>(WheelManager.instance, "startCD"));
         Part("Wheel RR").FinishRepair();
         Assert.Contains(Part("Wheel RR"), WheelManager.instance.wheels);
+        Assert.False(Game.Field<bool>(WheelManager.instance, "startCD"));
     }
 
     [Fact]
@@ -167,7 +175,7 @@ public class CarTests
     {
         Start();
         Game.Run(9);
-        Assert.Equal("Distance Runaway : 3.00 m", Game.Find<TextMeshProUGUI>("Distance").text);
+        Assert.Equal("Distance Runaway : 6.00 m", Game.Find<TextMeshProUGUI>("Distance").text);
     }
 
     [Fact]
@@ -179,7 +187,7 @@ public class CarTests
         Game.Run(1);
         Assert.Equal("GameOver", Engine.scene);
         Game.Run(1);
-        Assert.Equal("Traveled 15.00 m", Game.Find<TextMeshProUGUI>("Score").text);
+        Assert.Equal("Traveled 30.00 m", Game.Find<TextMeshProUGUI>("Score").text);
         Game.Press(KeyCode.Return);
         Assert.Equal("MainMenu", Engine.scene);
     }

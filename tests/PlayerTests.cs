@@ -119,8 +119,13 @@ public class PlayerTests
         Game.Seconds(1);
         Assert.True(Vector3.Distance(shaker.RestPosition, shaker.transform.position) > 0.1f);
         player2.position = new Vector3(2, 0, 6.5f);
-        Game.Seconds(3);
+        Game.Seconds(4);
         Assert.True(Vector3.Distance(shaker.RestPosition, shaker.transform.position) < 0.01f);
+        player2.position = new Vector3(-15, 0, 6.5f);
+        Game.Seconds(1);
+        Assert.True(Vector3.Distance(shaker.RestPosition, shaker.transform.position) > 0.1f);
+        player2.position = new Vector3(2, 0, 6.5f);
+        Game.Seconds(3);
 
         var rumble = Game.Field<CameraShakeInstance>(Game.Find<ShakeByDistance>("Rumble"), "_shakeInstance");
         player1.position = new Vector3(11, 0, 6.5f);

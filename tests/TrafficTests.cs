@@ -95,6 +95,12 @@ public class TrafficTests
             seen.Add(target);
         }
         Assert.Equal(new[] { 2, 4, 6, 8 }, seen.OrderBy(id => id));
+
+        manager.listOfValidPoints.Clear();
+        var blocked = Vehicle(Checkpoint(5).transform.position).GetComponent<NPCVehicle>();
+        var destination = blocked.GetComponent<NavMeshAgent>().destination;
+        manager.IWantToTurnGiveDirection(5, blocked);
+        Assert.Equal(destination, blocked.GetComponent<NavMeshAgent>().destination);
     }
 
     [Fact]
