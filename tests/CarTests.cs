@@ -134,6 +134,7 @@ public class CarTests
     {
         Start();
         foreach (var wheel in Parts.Take(4)) Drop(wheel);
+        Assert.DoesNotContain(Part("Wheel RR"), WheelManager.instance.wheels);
         Assert.True(Game.Field<bool>(WheelManager.instance, "startCD"));
         Part("Wheel RR").FinishRepair();
         Assert.Contains(Part("Wheel RR"), WheelManager.instance.wheels);
