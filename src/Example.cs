@@ -11,7 +11,7 @@ public class Example : MonoBehaviour
         yield return new WaitForSeconds(.3f);
 
         // After the wait, the child "Image" moves along x at velocity 3.
-        VelocitySyntax.Velocity<float, float>(MotionPSyntax.MotionX(transform.Find("Image").gameObject), 3f);
+        transform.Find("Image").gameObject.MotionX().Velocity(3f);
     }
 
     /// <summary>

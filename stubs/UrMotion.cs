@@ -15,7 +15,7 @@ namespace UrMotion
 
     public static class MotionPSyntax
     {
-        public static Motion<float> MotionX(GameObject g) => new Motion<float>
+        public static Motion<float> MotionX(this GameObject g) => new Motion<float>
         {
             target = g,
             get = () => g.transform.position.x,
@@ -26,7 +26,7 @@ namespace UrMotion
     public static class VelocitySyntax
     {
         /// <summary>From this call on, the value changes by velocity units a second.</summary>
-        public static Motion<T> Velocity<T, TVelocity>(Motion<T> motion, TVelocity velocity)
+        public static Motion<T> Velocity<T, TVelocity>(this Motion<T> motion, TVelocity velocity)
             where T : INumber<T> where TVelocity : INumber<TVelocity>
         {
             motion.target.AddComponent<MotionRunner>().step =
