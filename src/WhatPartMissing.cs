@@ -26,7 +26,7 @@ public class WhatPartMissing : MonoBehaviour
         return null;
     }
 
-    void shakecame()
+    void ShakeCamera()
     {
         GetComponent<AudioSource>().Play();
         // Only shakes when no shake is running, so losses close together don't stack. The sound
@@ -85,22 +85,22 @@ public class WhatPartMissing : MonoBehaviour
                 {
                     if (!carAnim.GetBool("Wheel1Drop"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Wheel1Drop", true);
                     }
                     else if (!carAnim.GetBool("Wheel2Drop"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Wheel2Drop", true);
                     }
                     else if (!carAnim.GetBool("Wheel3Drop"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Wheel3Drop", true);
                     }
                     else if (!carAnim.GetBool("Wheel4Drop"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Wheel4Drop", true);
                     }
                 }
@@ -109,7 +109,7 @@ public class WhatPartMissing : MonoBehaviour
                     // Doors have one bool; back doors have two, and wheels have four.
                     if (!carAnim.GetBool("Door1Fly"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Door1Fly", true);
                     }
                 }
@@ -117,12 +117,12 @@ public class WhatPartMissing : MonoBehaviour
                 {
                     if (!carAnim.GetBool("Door2Fly"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Door2Fly", true);
                     }
                     else if (!carAnim.GetBool("Door3Fly"))
                     {
-                        shakecame();
+                        ShakeCamera();
                         carAnim.SetBool("Door3Fly", true);
                     }
                 }
