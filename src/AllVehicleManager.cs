@@ -62,10 +62,6 @@ public class AllVehicleManager : MonoBehaviour
         NPCVehicle myself) //Called by NPCVehicle.cs, PickADecision() method
     {
         Debug.Log("I wanna turn");
-        var listOfIDNum = new List<int>();
-        foreach (var thing in listOfValidPoints)
-            listOfIDNum.Add(thing.GetComponent<CheckpointChecker>().idNumber);
-
         var directions = new List<int>();
         if (whichIDAreYou == 5)
         {

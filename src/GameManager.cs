@@ -4,10 +4,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 public class GameManager : MonoBehaviour
 {
-    public GameManager()
-    {
-    }
-
     [SerializeField] float roadLength;
     public List<GameObject> roadPieces = new List<GameObject>();
     public float RoadSpeed = 30;

@@ -10,7 +10,6 @@ public class RandomVehTurnon : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        var tempValue = Random.Range(0, listOfVeh.Count);
-        listOfVeh[tempValue].SetActive(true);
+        listOfVeh[Random.Range(0, listOfVeh.Count)].SetActive(true);
     }
 }
